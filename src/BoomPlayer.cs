@@ -62,10 +62,10 @@ public class BoomPlayer : MonoBehaviour
         // 50, before any blast is placed there.
         for (int ii = curI + 1; ii < GameContext.maxI; ii++)
         {
-            GameObject nodeRight = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + " " + ii + " " + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeRight = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
             if (nodeRight || GameContext.map[ii,curJ] == 50)
                 break;
-            GameObject nodeRightBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + " " + ii + " " + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeRightBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
 
             // When a bomb is in the path, a blast end is placed on that bomb's background cell and
             // the arm stops there.
@@ -77,7 +77,7 @@ public class BoomPlayer : MonoBehaviour
                 Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 90));
                 break;
             }
-            GameObject nodeRight2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + " " + ii + " " + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeRight2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
             // This counter only counts blast cells on this arm; an arm reaching typeBom cells ends
             // with the end piece nhanhBom2, and shorter arms end with no end piece.
             countDown++;
@@ -96,10 +96,10 @@ public class BoomPlayer : MonoBehaviour
         // The condition ii > 0 means the arm never reaches index 0.
         for (int ii = curI - 1; ii > 0; ii--)
         {
-            GameObject nodeLeft = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + " " + ii + " " + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeLeft = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
             if (nodeLeft || GameContext.map[ii,curJ] == 50)
                 break;
-            GameObject nodeLeftBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + " " + ii + " " + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeLeftBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
 
             if (nodeLeftBom)
             {
@@ -110,7 +110,7 @@ public class BoomPlayer : MonoBehaviour
                 break;
             }
             countUp++;
-            GameObject nodeLeft2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + " " + ii + " " + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeLeft2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
             if (countUp < typeBom)
             {
                 Instantiate(nhanhBom, nodeLeft2.transform.position, Quaternion.Euler(0, 0, 270));
@@ -124,10 +124,10 @@ public class BoomPlayer : MonoBehaviour
         // The same rules apply along j, rotated 180 degrees.
         for (int jj = curJ + 1; jj < GameContext.maxJ; jj++)
         {
-            GameObject nodeDown = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + " " + curI + " " + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeDown = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
             if (nodeDown || GameContext.map[curI,jj] == 50)
                 break;
-            GameObject nodeDownBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + " " + curI + " " + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeDownBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
 
             if (nodeDownBom)
             {
@@ -137,7 +137,7 @@ public class BoomPlayer : MonoBehaviour
                 Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 180));
                 break;
             }
-            GameObject nodeDown2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + " " + curI + " " + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeDown2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
             countRight++;
             if (countRight < typeBom)
             {
@@ -153,10 +153,10 @@ public class BoomPlayer : MonoBehaviour
         // As with the leftward loop, jj > 0 keeps index 0 out of this arm.
         for (int jj = curJ - 1; jj > 0; jj--)
         {
-            GameObject nodeUp = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + " " + curI + " " + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeUp = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
             if (nodeUp || GameContext.map[curI,jj] == 50)
                 break;
-            GameObject nodeUpBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + " " + curI + " " + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeUpBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
 
             if (nodeUpBom)
             {
@@ -166,7 +166,7 @@ public class BoomPlayer : MonoBehaviour
                 Instantiate(nhanhBom2, objBG.transform.position, Quaternion.identity);
                 break;
             }
-            GameObject nodeUp2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + " " + curI + " " + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeUp2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
             countLeft++;
             if (countLeft < typeBom)
             {

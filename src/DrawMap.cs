@@ -65,13 +65,15 @@ public class DrawMap : MonoBehaviour
     {
         // Read once, so the level chosen before this scene starts is the one drawn.
         this.curLevelMap = GameContext.curLevelMap;
-        // Holds a copy of the level's grid, sized maxI by maxJ. InitMap reads GameContext.mapLevel
-        // directly, not this copy.
-        this.matrixCurLevel = new int[GameContext.maxI, GameContext.maxJ];
+        // Holds a copy of the level's grid, sized maxI by maxJ: the live map, GameContext.map. InitMap
+        // reads GameContext.mapLevel directly, not this copy; a map viewed from the editor is put there.
+        this.matrixCurLevel = GameContext.map = new int[GameContext.maxI, GameContext.maxJ];
         for (int i = 0; i < GameContext.maxI; i++)
         {
             for (int j = 0; j < GameContext.maxJ; j++)
             {
+                if (GameContext.userMap)
+                    GameContext.mapLevel[this.curLevelMap, i, j] = UserLevelMap.userMap[i, j];
                 matrixCurLevel[i, j] = GameContext.mapLevel[this.curLevelMap, i, j];
             }
         }

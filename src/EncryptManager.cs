@@ -20,15 +20,13 @@ public class EncryptManager
     {
         // Throws FormatException on input that is not valid Base64.
         byte[] decbuff = Convert.FromBase64String(text);
-        // The result is trimmed, so leading or trailing whitespace is lost and encode then decode
-        // does not always round-trip.
-        string result = xorMessage(System.Text.Encoding.UTF8.GetString(decbuff)).Trim();
+        string result = xorMessage(System.Text.Encoding.UTF8.GetString(decbuff));
         return result;
     }
 
     public string encode(String text)
     {
-        byte[] enc_add = System.Text.Encoding.UTF8.GetBytes(xorMessage(text).Trim());
+        byte[] enc_add = System.Text.Encoding.UTF8.GetBytes(xorMessage(text));
         string result = System.Convert.ToBase64String(enc_add);
         return result;
     }

@@ -14,6 +14,7 @@ public class HealthBar : MonoBehaviour {
 		// Shrink per hit so that after health hits the bar's x scale reaches zero; a scale of 1
 		// with health 50 gives 0.02.
 		damage2 = imgHealthBar.transform.localScale.x / health;
+		damage = healthBar.fillAmount / health;
 		lblHealth.GetComponent<MeshRenderer>().sortingLayerName = EncryptManager.getInstance().decode("IAAADAo=");
 		lblHealth.text = EncryptManager.getInstance().decode("KgoMDhEaV0E=") + health;
 	}
@@ -24,8 +25,7 @@ public class HealthBar : MonoBehaviour {
 	}
 
 	public void setHealthBarValue() {
-		// damage is never assigned here, so it stays 0 and the fill does not change unless it is
-		// set elsewhere.
+		// Start sets damage so that the fill reaches zero with health.
 		healthBar.fillAmount -= damage;
 		health--;
 		lblHealth.text = EncryptManager.getInstance().decode("KgoMDhEaV0E=") + health;

@@ -100,6 +100,13 @@ public class InitUserMap : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// The eraser button: from now on a click on an item erases it.
+	/// </summary>
+	public void SetEraser() {
+		UserLevelMap.construction = EncryptManager.getInstance().decode("AQMIAxc=");
+	}
+
+	/// <summary>
 	/// Runs every frame; in erase mode each queued item sets its cell to 0, is destroyed, and the
 	/// matrix is saved to PlayerPrefs.
 	/// </summary>

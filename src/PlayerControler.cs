@@ -407,7 +407,7 @@ public class PlayerControler : MonoBehaviour {
 				break;
 			case 3:		// bom phao remoteBomb
 				if(!GameContext.isRemoteBomb)
-					GameScreenControl.Instance.ActiveRemoteBomb();
+					ShopManager.Instance.ActiveRemoteBomb();
 
 				break;
 			case 5:		// power up trigger bomb
@@ -494,7 +494,7 @@ public class PlayerControler : MonoBehaviour {
 					
 					GameContext.boomNo = false;
 					
-					bom.name = EncryptManager.getInstance().decode("IAACDzUeDBgLEE8=") + " " + posBoom.i + " " + EncryptManager.getInstance().decode("Qg==") + posBoom.j; // Gan ten bom, dua vao vi tri bom de phai huy
+					bom.name = EncryptManager.getInstance().decode("IAACDzUeDBgLEE8=") + posBoom.i + EncryptManager.getInstance().decode("Qg==") + posBoom.j; // Gan ten bom, dua vao vi tri bom de phai huy
 					// The cell is marked 36 so the map records a bomb there.
 					GameContext.setValueMatrixMap (posBoom.i, posBoom.j, 36);		// 36 la bom
 					

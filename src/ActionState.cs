@@ -1,0 +1,6 @@
+public enum ActionState {
+	Success,
+	Cancel,
+	Error,
+	PermisionNotPermitted
+}

@@ -1,0 +1,1 @@
+public delegate void FacebookActionFinishCallabck(ActionFacebook action, ActionState state);
