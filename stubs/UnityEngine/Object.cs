@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Object
     {
         static int lastId;
-        internal readonly int id = ++lastId;
+        internal int id = ++lastId;
         internal bool destroyed;
         public virtual string name { get; set; }
 
@@ -58,6 +58,7 @@ namespace UnityEngine
             foreach (Component c in src.components.Where(c => !(c is Transform)))
             {
                 var copy = (Component)c.MemberwiseClone();
+                copy.id = ++lastId;
                 copy.gameObject = go;
                 if (copy is MonoBehaviour mb) mb.awoken = mb.started = false;
                 go.components.Add(copy);

@@ -66,7 +66,10 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
+        Dictionary<string, int> integers = new Dictionary<string, int>();
+        /// <summary>What the clips' events would do, set by whoever builds the scene: when a parameter
+        /// is set to the value, the message goes to the object's scripts after the clip's seconds.</summary>
+        public readonly List<(string parameter, int value, float seconds, string message)> events = new List<(string, int, float, string)>();
         /// <summary>The hash of the state last played.</summary>
         public int state;
         /// <summary>FNV-1a, the same from run to run.</summary>
@@ -77,7 +80,14 @@ namespace UnityEngine
             return (int)h;
         }
         public void Play(int stateNameHash) => state = stateNameHash;
-        public void SetInteger(string name, int value) => integers[name] = value;
+        public void SetInteger(string name, int value)
+        {
+            // A new dictionary each time, so that clones never share one.
+            integers = new Dictionary<string, int>(integers) { [name] = value };
+            foreach (var e in events.Where(e => e.parameter == name && e.value == value))
+                foreach (MonoBehaviour mb in gameObject.components.OfType<MonoBehaviour>())
+                    if (Engine.Method(mb.GetType(), e.message) != null) mb.Invoke(e.message, e.seconds);
+        }
     }
 
     public class AudioClip : Object
