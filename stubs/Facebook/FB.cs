@@ -31,7 +31,7 @@ public static class FB
     public static bool decline;
     /// <summary>What was posted to photos or feed, in order.</summary>
     public static readonly List<object> posts = new List<object>();
-    static readonly HashSet<string> granted = new HashSet<string>();
+    static HashSet<string> granted = new HashSet<string>();
     static int lastId;
 
     public static bool IsLoggedIn { get; private set; }

@@ -49,6 +49,8 @@ namespace GoogleMobileAds.Api
         public void Show()
         {
             Visible = true;
+            // An interstitial is shown once; a new one must be loaded.
+            if (this is InterstitialAd) Loaded = false;
             OnAdOpening?.Invoke(this, EventArgs.Empty);
         }
 

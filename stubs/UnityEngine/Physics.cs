@@ -78,10 +78,10 @@ namespace UnityEngine
         internal static void Step()
         {
             var live = Engine.Active(typeof(BoxCollider)).Cast<BoxCollider>().Where(c => c.enabled)
-                .Select(c => (c, box: c.Bounds(), root: Root(c.transform))).ToList();
+                .Select(c => (c, box: c.Bounds(), root: Root(c.transform))).OrderBy(l => l.box.min.x).ToList();
             var now = new Dictionary<long, (BoxCollider a, BoxCollider b)>();
             for (int i = 0; i < live.Count; i++)
-                for (int j = i + 1; j < live.Count; j++)
+                for (int j = i + 1; j < live.Count && live[i].box.max.x - live[j].box.min.x > Eps; j++)
                 {
                     var (a, ab, ar) = live[i];
                     var (b, bb, br) = live[j];
