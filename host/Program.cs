@@ -38,6 +38,7 @@ public static class Host
             switch (w[0])
             {
                 case "load":
+                    if (!new[] { "game", "editor", "nav" }.Contains(w[1])) return "error: no scene " + w[1];
                     Application.LoadLevel(w[1] == "game" ? EncryptManager.getInstance().decode("Lw4EDCITAAQ=") : w[1]);
                     Frames(2 / 60f);
                     return "loaded " + w[1];
@@ -129,9 +130,10 @@ public static class Host
         return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>A value as text; an array one row a line.</summary>
+    /// <summary>A value as text; an array one row a line, a transform its position.</summary>
     static string Show(object v)
     {
+        if (v is Transform t) return t.position.ToString();
         if (v is Array a && a.Rank == 2)
             return string.Join("\n", Enumerable.Range(0, a.GetLength(0)).Select(i =>
                 string.Join(",", Enumerable.Range(0, a.GetLength(1)).Select(j => a.GetValue(i, j)))));
