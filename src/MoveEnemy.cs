@@ -18,8 +18,9 @@ public class MoveEnemy : MonoBehaviour {
 		if (cell && Vector3.Distance (cell.transform.position, transform.position) < 0.4f) {
 			int i = posEnemy.i - (int)direction.y;
 			int j = posEnemy.j + (int)direction.x;
-			int val = GameContext.map [i, j];
-			bool free = val == 36 || System.Array.IndexOf (GameContext.arrItemBG, val) >= 0;
+			// Off the board is no floor either.
+			bool free = i >= 0 && i < GameContext.maxI && j >= 0 && j < GameContext.maxJ
+				&& (GameContext.map [i, j] == 36 || System.Array.IndexOf (GameContext.arrItemBG, GameContext.map [i, j]) >= 0);
 			if (!free && Vector3.Dot (cell.transform.position - transform.position, direction) <= 0) {
 				direction = -direction;
 				transform.position = cell.transform.position;
