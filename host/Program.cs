@@ -45,7 +45,7 @@ public static class Host
                 case "wait":
                     Frames(Number(w[1]));
                     return "t=" + Time.time.ToString("F2", CultureInfo.InvariantCulture);
-                case "joy":
+                case "stick":
                     double a = Number(w[1]) * Math.PI / 180;
                     var axis = new Vector2((float)Math.Sin(a), (float)Math.Cos(a));
                     Frames(Number(w[2]), () => EasyJoystick.Move(axis));
@@ -68,7 +68,7 @@ public static class Host
                 case "get": return Show(Member(w[1], out object target).GetValue(target));
                 case "set":
                     MemberInfo m = Member(w[1], out object owner);
-                    m.SetValue(owner, Parse(string.Join(" ", w.Skip(2)), m.MemberType()));
+                    m.SetValue(owner, Parse(string.Join(' ', w.Skip(2)), m.MemberType()));
                     return "ok";
                 case "count": return ((Array)typeof(UnityEngine.Object).GetMethod("FindObjectsOfType").MakeGenericMethod(TypeOf(w[1])).Invoke(null, null)).Length.ToString();
                 default: return "error: unknown command " + w[0];
@@ -136,7 +136,7 @@ public static class Host
         if (v is Transform t) return t.position.ToString();
         if (v is Array a && a.Rank == 2)
             return string.Join("\n", Enumerable.Range(0, a.GetLength(0)).Select(i =>
-                string.Join(",", Enumerable.Range(0, a.GetLength(1)).Select(j => a.GetValue(i, j)))));
+                string.Join(',', Enumerable.Range(0, a.GetLength(1)).Select(j => a.GetValue(i, j)))));
         if (v is IEnumerable list && !(v is string)) return string.Join("\n", list.Cast<object>().Select(Show));
         return v is IFormattable n ? n.ToString(null, CultureInfo.InvariantCulture) : v?.ToString() ?? "null";
     }

@@ -155,7 +155,7 @@ public static class Scenes
             if (index == 1) Add<RotateObj>(item);
         }
 
-        GameObject joy = Art(D("CAAU"), null);
+        GameObject stick = Art(D("CAAU"), null);
         var button = Add<GUITexture>(Make("bomb button"));
         button.pixelInset = new Rect(10, 10, 100, 100);
         Add<ButtonBoom>(button.gameObject);
@@ -163,7 +163,7 @@ public static class Scenes
         GameObject shopRoot = Make("shop manager");
         var shop = Add<ShopManager>(shopRoot);
         shop.shop = Make("shop", shopRoot);
-        shop.joyStick = joy;
+        shop.joyStick = stick;
         shop.fade = Make("fade", shopRoot);
         shop.bgNotification = Make("notification", shopRoot);
         Add<TweenAlpha>(shop.bgNotification);
@@ -206,7 +206,7 @@ public static class Scenes
         cam.transform.position = new Vector3(-2.5f, 5.5f, -10);
         Add<Camera>(cam).orthographicSize = 5.2f;
         var editor = Add<InitUserMap>(cam);
-        editor.background = Art("background", prefabs, tag: D("AA4OCQIAAhQABg=="), size: 0.5f);
+        editor.background = Art("tile", prefabs, tag: D("AA4OCQIAAhQABg=="), size: 0.5f);
         editor.itemUndestroy = Art("wall", prefabs, tag: D("CxsIDwgTHQ=="), size: 0.5f);
         editor.textfield = Add<InputField>(Make("level number"));
         editor.popUp = Make("popup");

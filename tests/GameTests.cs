@@ -32,14 +32,14 @@ public class GameTests : GameTest
     public void TheJoystickWalksTheGridAndStopsAtABrick()
     {
         PlayerControler player = StartGame();
-        Run("joy 90 0.5");
+        Run("stick 90 0.5");
         Assert.Equal(3, player.posBoom.j);
         Assert.Equal(-0.4f, player.transform.position.y, 3);
         Assert.Equal(Animator.StringToHash(D("CwsBBzoABAYGFg==")), player.GetComponent<Animator>().state);
-        Run("joy 90 1");
+        Run("stick 90 1");
         Assert.Equal(0f, GameContext.speedPlayer);
         Assert.Equal(3, player.posBoom.j);
-        Run("joy 180 0.3");
+        Run("stick 180 0.3");
         Assert.Equal(player.curSpeed, GameContext.speedPlayer);
         Assert.Equal((2, 3), (player.posBoom.i, player.posBoom.j));
         Assert.Equal(1.2f, player.transform.position.x, 3);
@@ -51,10 +51,10 @@ public class GameTests : GameTest
         PlayerControler player = StartGame();
         Run("tap ButtonBoom");
         Place(player, 1, 2);
-        Run("joy -90 0.5");
+        Run("stick -90 0.5");
         Assert.Equal(2, player.posBoom.j);
         GameContext.powerUpTriggerBomb = true;
-        Run("joy -90 0.3");
+        Run("stick -90 0.3");
         Assert.Equal(1, player.posBoom.j);
     }
 
@@ -142,7 +142,7 @@ public class GameTests : GameTest
     {
         PlayerControler player = StartGame();
         Place(player, 3, 1);
-        Run("joy 90 2");
+        Run("stick 90 2");
         Assert.Empty(All<ItemBonus>());
         Assert.Equal(2, GameContext.numberInitBom);
         Assert.Equal(2, GameContext.typeBomPlayer);
@@ -162,7 +162,7 @@ public class GameTests : GameTest
         GameContext.typeBomPlayer = 5;
         player.curSpeed = GameContext.maxSpeedPlayer;
         Place(player, 3, 1);
-        Run("joy 90 1.2");
+        Run("stick 90 1.2");
         Assert.Equal(5, GameContext.numberInitBom);
         Assert.Equal(5, GameContext.typeBomPlayer);
         Assert.Equal(GameContext.maxSpeedPlayer, GameContext.speedPlayer);

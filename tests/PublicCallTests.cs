@@ -20,14 +20,14 @@ public class PublicCallTests : GameTest
         social.InviteFriend(Done);
         social.PostScreenShot("score", Done);
         Run("wait 0.2");
-        social.PostFeed("message", "name", "description", "link", "picture", Done);
+        social.PostFeed("hello", "title", "about", "site", "img", Done);
         social.InviteFriendSelector(Done);
         Run("wait 0.2");
         Assert.Equal(new[] { (ActionFacebook.InviteFriend, ActionState.Success), (ActionFacebook.PostScreenShot, ActionState.Success),
             (ActionFacebook.PostFeed, ActionState.Success), (ActionFacebook.InviteFriendSelector, ActionState.Success) }, results);
         var photo = (WWWForm)FB.posts[FB.posts.Count - 2];
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, ((byte[])photo.fields[D("CwIMBQA=")])[..4]);
-        Assert.Equal("message", ((Dictionary<string, string>)FB.posts[FB.posts.Count - 1])[D("DwoeEQQVCA==")]);
+        Assert.Equal("hello", ((Dictionary<string, string>)FB.posts[FB.posts.Count - 1])[D("DwoeEQQVCA==")]);
     }
 
     [Fact]
@@ -40,7 +40,7 @@ public class PublicCallTests : GameTest
         social.StartCoroutine(social.Login(s => state = s));
         Run("wait 0.1");
         Assert.Equal(D("IQ4DAQAe"), state);
-        social.PostFeed("message", "name", "description", "link", "picture", Done);
+        social.PostFeed("hello", "title", "about", "site", "img", Done);
         Run("wait 0.1");
         Assert.Equal(new[] { (ActionFacebook.JustLogin, ActionState.Cancel), (ActionFacebook.JustLogin, ActionState.Cancel),
             (ActionFacebook.JustLogin, ActionState.PermisionNotPermitted) }, results);

@@ -63,7 +63,7 @@ public static class FB
             Answer(callback, Reply(("Bg4ZAw==", granted.ToList())));
         else if (query.EndsWith(Key("TQIITQwcGwgaAw0BBzoUHwgLDAse")) && method == Facebook.HttpMethod.GET)
             Answer(callback, Reply(("Bg4ZAw==", friends.Select((name, k) => Reply(("Cws=", (k + 1).ToString()), ("DA4ABw==", name),
-                ("EgYOFhAACA==", Reply(("Bg4ZAw==", Reply(("Fx0B", "picture/" + (k + 1)))))))).ToList())));
+                ("EgYOFhAACA==", Reply(("Bg4ZAw==", Reply(("Fx0B", "img/" + (k + 1)))))))).ToList())));
         else if (method == Facebook.HttpMethod.POST && (query == Key("TQIITRUaAhUBEQ==") || query == Key("TQIITQMXCAU=")))
         {
             posts.Add(form);
