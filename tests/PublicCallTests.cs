@@ -85,7 +85,8 @@ public class PublicCallTests : GameTest
     public void EncodeAndDecodeRoundTrip(string encoded)
     {
         Assert.Equal(encoded, EncryptManager.getInstance().encode(D(encoded)));
-        Assert.Equal(" x " + D(encoded) + " ", D(EncryptManager.getInstance().encode(" x " + D(encoded) + " ")));
+        string padded = "\t x " + D(encoded) + " y\n";
+        Assert.Equal(padded, D(EncryptManager.getInstance().encode(padded)));
     }
 
     [Fact]
