@@ -265,8 +265,13 @@ public class GameTests : GameTest
         Run("tap ButtonBoom");
         Place(player, 3, 1);
         Run("wait 1.8");
+        // Heading for the bomb on (1,1), it walks on through the bomb's cell, and the blast kills it.
+        enemy.direction = Vector3.left;
         Place(enemy, 1, 2);
-        Run("wait 0.3");
+        Run("wait 0.05");
+        Assert.Equal(Vector3.left, enemy.direction);
+        Assert.True(enemy.transform.position.x < 0.8f);
+        Run("wait 0.2");
         Assert.False(enemy);
     }
 
