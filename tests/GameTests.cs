@@ -142,8 +142,9 @@ public class GameTests : GameTest
     {
         PlayerControler player = StartGame();
         Place(player, 3, 1);
-        Run("stick 90 2");
+        Run("stick 90 3");
         Assert.Empty(All<ItemBonus>());
+        Assert.True(player.posBoom.j > 13, "walked through the brick at (3,13)");
         Assert.Equal(2, GameContext.numberInitBom);
         Assert.Equal(2, GameContext.typeBomPlayer);
         Assert.True(GameContext.isRemoteBomb);
