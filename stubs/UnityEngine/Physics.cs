@@ -134,8 +134,7 @@ namespace UnityEngine
                 bool miss = false;
                 for (int k = 0; k < 3 && !miss; k++)
                 {
-                    float oo = k == 0 ? o.x : k == 1 ? o.y : o.z, dd = k == 0 ? d.x : k == 1 ? d.y : d.z;
-                    float l = k == 0 ? lo.x : k == 1 ? lo.y : lo.z, h = k == 0 ? hi.x : k == 1 ? hi.y : hi.z;
+                    float oo = o[k], dd = d[k], l = lo[k], h = hi[k];
                     if (Math.Abs(dd) < 1e-9f) { miss = oo <= l || oo >= h; continue; }
                     float t1 = (l - oo) / dd, t2 = (h - oo) / dd;
                     near = Math.Max(near, Math.Min(t1, t2));
