@@ -308,6 +308,16 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void TheShopShowsTheSavedCoinsAndThePricesWhenTheSceneStarts()
+    {
+        PlayerPrefs.SetInt(GameContext.textTotalCoin, 320);
+        StartGame();
+        ShopManager shop = One<ShopManager>();
+        Assert.Equal("320", shop.lblTotalCoinInShop.text);
+        Assert.Equal(new[] { "150", "150", "250", "200", "400", "150", "200" }, shop.listLblItem.Select(l => l.text));
+    }
+
+    [Fact]
     public void TheShopRefusesWithoutCoinsAtTheCapAndAfterTheGame()
     {
         StartGame();
