@@ -76,9 +76,8 @@ public class Singleton {
         int[,] matrix = new int[m, n];
         for (int i = 0; i < arr.Length; i++)
         {
-            // Fills column by column, so it is not the inverse of ConvertMatrixToArray unless read
-            // transposed; with m = 11, index 12 goes to [1,1].
-            matrix[i % m, i / m] = arr[i];
+            // Fills row by row, the inverse of ConvertMatrixToArray; with n = 27, index 27 goes to [1,0].
+            matrix[i / n, i % n] = arr[i];
         }
         return matrix;
     }

@@ -56,8 +56,7 @@ public class PublicCallTests : GameTest
         Assert.Equal(5, array[27]);
         string text = Singleton.Instance().ConverIntMatrixToString(matrix);
         Assert.Equal(array, Singleton.Instance().ConverStringToIntArray(text));
-        Assert.Equal(7, Singleton.Instance().ConvertMatrix(array, 11, 27)[2, 0]);
-        Assert.Equal(5, Singleton.Instance().ConvertMatrix(array, 11, 27)[5, 2]);
+        Assert.Equal(matrix, Singleton.Instance().ConvertMatrix(array, 11, 27));
         string file = Path.Combine(Path.GetTempPath(), "singleton-test.txt");
         File.Delete(file);
         Singleton.Instance().CreatNewTXT(file);
