@@ -367,14 +367,13 @@ public class BPSocial : MonoBehaviour
     #region Post Screenshot
 
     /// <summary>
-    /// The screenshot coroutine starts before posting, but it only captures at end of frame, while
-    /// the upload branch encodes the field at once; on the first call the texture may still be null
-    /// or hold an older frame.
+    /// The screenshot coroutine starts before posting and only captures at end of frame, so the
+    /// upload waits for it to finish.
     /// </summary>
     public void PostScreenShot(string content,FacebookActionFinishCallabck onActionFinishCallback )
     {
         this.onActionFinishCallback = onActionFinishCallback;
-		StartCoroutine(TakeScreenshot());
+		Coroutine screenshot = StartCoroutine(TakeScreenshot());
         if(!publishActionPermissed)
 		{
             postScreenshot_content=content;
@@ -382,6 +381,14 @@ public class BPSocial : MonoBehaviour
             StartCoroutine (LoginForPushlishAction());
         }
     else
+        {
+			StartCoroutine(UploadScreenShot(screenshot, content));
+        }
+    }
+
+    IEnumerator UploadScreenShot(Coroutine screenshot, string content)
+    {
+        yield return screenshot;
         {
 			var wwwForm = new WWWForm();
 			wwwForm.AddBinaryData(EncryptManager.getInstance().decode("CwIMBQA="),postScreenshot_texture.EncodeToPNG());

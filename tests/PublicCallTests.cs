@@ -31,6 +31,19 @@ public class PublicCallTests : GameTest
     }
 
     [Fact]
+    public void AScreenshotPostedWithThePermissionUploadsThisCallsCapture()
+    {
+        BPSocial social = BPSocial.Instance;
+        social.PostFeed("hello", "title", "about", "site", "img", Done);
+        Run("wait 0.1");
+        social.PostScreenShot("score", Done);
+        Run("wait 0.1");
+        Assert.Equal((ActionFacebook.PostScreenShot, ActionState.Success), results[^1]);
+        var photo = (WWWForm)FB.posts[^1];
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, ((byte[])photo.fields[D("CwIMBQA=")])[..4]);
+    }
+
+    [Fact]
     public void ARefusedLoginIsReportedAsCancelOrNotPermitted()
     {
         FB.decline = true;
