@@ -22,12 +22,14 @@ public class Map : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Takes one life and brings a new player in at the start cell.
+	/// Takes one life and brings a new player in at the start cell, with the joystick shown so that
+	/// the new player finds it.
 	/// </summary>
 	public void RebornPlayer() {
 		GameContext.NUMBER_LIVES_PLAYER--;
 		GameContext.playerDie = false;
 		GameObject start = GameScreenControl.Instance.GetObjectBG (startI, startJ);
+		ShopManager.Instance.joyStick.SetActive (true);
 		Instantiate (player, start.transform.position, Quaternion.identity);
 	}
 
