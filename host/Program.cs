@@ -23,10 +23,7 @@ public static class Host
     public static void Frames(float seconds, Action each = null)
     {
         for (int k = (int)Math.Round(seconds * 60); k > 0; k--)
-        {
-            each?.Invoke();
-            SceneManager.RunFrame();
-        }
+            SceneManager.RunFrame(each);
     }
 
     /// <summary>Runs one command and gives back its reply.</summary>
@@ -49,8 +46,7 @@ public static class Host
                     double a = Number(w[1]) * Math.PI / 180;
                     var axis = new Vector2((float)Math.Sin(a), (float)Math.Cos(a));
                     Frames(Number(w[2]), () => EasyJoystick.Move(axis));
-                    EasyJoystick.MoveEnd();
-                    EasyJoystick.TouchUp();
+                    SceneManager.RunFrame(() => { EasyJoystick.MoveEnd(); EasyJoystick.TouchUp(); });
                     return "moved";
                 case "tap":
                     EasyTouch.SimpleTap(Active(TypeOf(w[1])).gameObject);

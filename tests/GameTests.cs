@@ -189,6 +189,21 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void APlayerKilledByAnEnemyWhileTheJoystickIsHeldComesBackAndWalks()
+    {
+        StartGame();
+        // The blast on the door sends an enemy out at (5,1), into the player walking down.
+        var replies = new[] { "set GameContext.isShield False", "stick 180 0.8", "tap ButtonBoom", "stick 0 0.8", "wait 3.5", "stick 180 3" }
+            .Select(Run).ToList();
+        Assert.Equal(2, GameContext.NUMBER_LIVES_PLAYER);
+        PlayerControler reborn = PlayerControler.Instance;
+        Assert.Equal((1, 1), CellOf(reborn));
+        replies.Add(Run("stick 90 0.5"));
+        Assert.NotEqual((1, 1), CellOf(reborn));
+        Assert.DoesNotContain(replies, r => r.StartsWith("error"));
+    }
+
+    [Fact]
     public void AnEnemyOnTheLastLifeEndsTheGame()
     {
         PlayerControler player = StartGame();
