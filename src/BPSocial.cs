@@ -389,12 +389,10 @@ public class BPSocial : MonoBehaviour
     IEnumerator UploadScreenShot(Coroutine screenshot, string content)
     {
         yield return screenshot;
-        {
-			var wwwForm = new WWWForm();
-			wwwForm.AddBinaryData(EncryptManager.getInstance().decode("CwIMBQA="),postScreenshot_texture.EncodeToPNG());
-            wwwForm.AddField(EncryptManager.getInstance().decode("DwoeEQQVCA=="), content);
-            FB.API(EncryptManager.getInstance().decode("TQIITRUaAhUBEQ=="), Facebook.HttpMethod.POST, PostPhotoCallBack, wwwForm);
-        }
+        var wwwForm = new WWWForm();
+        wwwForm.AddBinaryData(EncryptManager.getInstance().decode("CwIMBQA="),postScreenshot_texture.EncodeToPNG());
+        wwwForm.AddField(EncryptManager.getInstance().decode("DwoeEQQVCA=="), content);
+        FB.API(EncryptManager.getInstance().decode("TQIITRUaAhUBEQ=="), Facebook.HttpMethod.POST, PostPhotoCallBack, wwwForm);
     }
 
 	/// <summary>
