@@ -241,7 +241,7 @@ public class PlayerControler : MonoBehaviour {
 					MoveDown();
 				}
 			}
-			if (-135 < angle && angle < -45) {	//Left
+			if (-130 < angle && angle < -45) {	//Left
 				ray = Physics.Raycast (transform.position, Vector3.left, distance, layerBomb);		//bomb
 				if (ray && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
 					return;

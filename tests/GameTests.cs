@@ -43,6 +43,8 @@ public class GameTests : GameTest
         Assert.Equal(player.curSpeed, GameContext.speedPlayer);
         Assert.Equal((2, 3), (player.posBoom.i, player.posBoom.j));
         Assert.Equal(1.2f, player.transform.position.x, 3);
+        Run("stick -132 0.3");
+        Assert.Equal(3, player.posBoom.i);
     }
 
     [Fact]
