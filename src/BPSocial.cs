@@ -200,12 +200,14 @@ public class BPSocial : MonoBehaviour
 		});
     }
     /// <summary>
-    /// Resumes the action that was deferred while login ran; its arguments come from the fields
-    /// saved before login started.
+    /// Resumes the action that was deferred while login ran, once; its arguments come from the
+    /// fields saved before login started.
     /// </summary>
     void DoActionOnLoginFinish()
     {
-        switch (actionAfterLogin)
+        ActionFacebook action = actionAfterLogin;
+        actionAfterLogin = ActionFacebook.JustLogin;
+        switch (action)
         {
         case ActionFacebook.PostScreenShot:
                 PostScreenShot (postScreenshot_content, onActionFinishCallback);
@@ -255,8 +257,8 @@ public class BPSocial : MonoBehaviour
         }
         else
         {
-            // The friend list is fetched once per instance; later calls reuse the cached, shuffled
-            // list and continue from offset.
+            // The friend list is fetched once per instance, and again after a failed fetch; later
+            // calls reuse the cached, shuffled list and continue from offset.
             if (friends == null)
             {
                 // Assigned before the request finishes, so a second call in the meantime sees an
@@ -277,7 +279,11 @@ public class BPSocial : MonoBehaviour
     {
         if (!string.IsNullOrEmpty (result.Error))
         {
-            onActionFinishCallback(ActionFacebook.InviteFriend,ActionState.Error);
+            friends = null;
+            if (onActionFinishCallback != null)
+            {
+                onActionFinishCallback(ActionFacebook.InviteFriend,ActionState.Error);
+            }
         }
         else
         {
@@ -426,6 +432,8 @@ public class BPSocial : MonoBehaviour
 		Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
 		tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
 		tex.Apply();
+		if (postScreenshot_texture != null)
+			Destroy(postScreenshot_texture);
 		postScreenshot_texture=tex;
 	}
 

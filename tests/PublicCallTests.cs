@@ -28,6 +28,26 @@ public class PublicCallTests : GameTest
         var photo = (WWWForm)FB.posts[FB.posts.Count - 2];
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, ((byte[])photo.fields[D("CwIMBQA=")])[..4]);
         Assert.Equal("hello", ((Dictionary<string, string>)FB.posts[FB.posts.Count - 1])[D("DwoeEQQVCA==")]);
+        social.StartCoroutine(social.Login(null));
+        Run("wait 0.2");
+        Assert.Equal(4, results.Count);
+    }
+
+    [Fact]
+    public void AFriendListThatFailsToComeIsReportedAndAskedForAgain()
+    {
+        FB.friends = new[] { "Ann", "Bob" };
+        BPSocial social = BPSocial.Instance;
+        social.StartCoroutine(social.Login(null));
+        Run("wait 0.1");
+        FB.offline = true;
+        social.InviteFriend(Done);
+        Run("wait 0.1");
+        FB.offline = false;
+        social.InviteFriend(Done);
+        Run("wait 0.1");
+        Assert.Equal(new[] { (ActionFacebook.InviteFriend, ActionState.Error), (ActionFacebook.InviteFriend, ActionState.Success) }, results);
+        Assert.Equal(2, FB.requests[^1].Length);
     }
 
     [Fact]

@@ -31,6 +31,10 @@ public static class FB
     public static bool decline;
     /// <summary>What was posted to photos or feed, in order.</summary>
     public static readonly List<object> posts = new List<object>();
+    /// <summary>Whom each app request that went out was sent to, in order.</summary>
+    public static readonly List<string[]> requests = new List<string[]>();
+    /// <summary>When set, API requests fail, as they would with no network.</summary>
+    public static bool offline;
     static HashSet<string> granted = new HashSet<string>();
     static int lastId;
 
@@ -58,7 +62,8 @@ public static class FB
 
     static void Api(string query, Facebook.HttpMethod method, FacebookDelegate callback, object form)
     {
-        if (!IsLoggedIn) Answer(callback, null, "not logged in");
+        if (offline) Answer(callback, null, "no network");
+        else if (!IsLoggedIn) Answer(callback, null, "not logged in");
         else if (query == Key("TQIITRUXHwwHERwEDQsB"))
             Answer(callback, Reply(("Bg4ZAw==", granted.ToList())));
         else if (query.EndsWith(Key("TQIITQwcGwgaAw0BBzoUHwgLDAse")) && method == Facebook.HttpMethod.GET)
@@ -78,8 +83,12 @@ public static class FB
     {
         if (!IsLoggedIn) Answer(callback, null, "not logged in");
         else if (decline) Answer(callback, Reply(("AQ4DAQAeAQQK", true)));
-        else Answer(callback, Reply(("EAocFwABGQ==", (++lastId).ToString()),
-            ("FgA=", to ?? friends.Select((name, k) => (k + 1).ToString()).ToArray())));
+        else
+        {
+            requests.Add(to);
+            Answer(callback, Reply(("EAocFwABGQ==", (++lastId).ToString()),
+                ("FgA=", to ?? friends.Select((name, k) => (k + 1).ToString()).ToArray())));
+        }
     }
 }
 
