@@ -40,12 +40,12 @@ public class ButtonBoom : MonoBehaviour
     }
 
     /// <summary>
-    /// Tap and raw-touch handling both call InitBoom, so a single touch may be able to trigger it
-    /// twice.
+    /// A tap made by a touch is left to Update, which places the bomb as the touch begins; the tap
+    /// event places it for a mouse click.
     /// </summary>
     void On_SimpleTap(Gesture gesture)
     {
-        if (gesture.pickObject == this.gameObject && !GameContext.playerDie && !GameContext.isShowDialog)
+        if (gesture.pickObject == this.gameObject && Input.touchCount == 0 && !GameContext.playerDie && !GameContext.isShowDialog)
         {
             PlayerControler.Instance.InitBoom();
         }

@@ -360,7 +360,7 @@ public class PlayerControler : MonoBehaviour {
 
 		if (other.gameObject.tag == EncryptManager.getInstance().decode("DAcMDA0QAgw=")) {
 
-			if(GameContext.boomNo && !GameContext.isShield && !GameContext.gameOver){
+			if(GameContext.boomNo && !GameContext.isShield && !GameContext.gameOver && !GameContext.playerDie){
 
 				StartCoroutine (PlayerDie2 ());
 
@@ -372,7 +372,7 @@ public class PlayerControler : MonoBehaviour {
 		} 
 		else if (other.gameObject.tag == EncryptManager.getInstance().decode("JwEIDxw=")) {
 
-			if(!GameContext.isShield && !GameContext.gameOver)
+			if(!GameContext.isShield && !GameContext.gameOver && !GameContext.playerDie)
 
 				StartCoroutine (PlayerDie2 ());
 		} 

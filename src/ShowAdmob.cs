@@ -63,7 +63,9 @@ public class ShowAdmob : MonoBehaviour {
 	
 	public void RequestInterstitial()
 	{
-		// Create an interstitial.
+		// Create an interstitial, in place of the previous one.
+		if (interstitial != null)
+			interstitial.Destroy();
 		interstitial = new InterstitialAd(interUnitID);
 		// Register for ad events.
 		interstitial.OnAdLoaded += HandleInterstitialLoaded;

@@ -74,6 +74,25 @@ public class GameTests : GameTest
     }
 
     [Fact]
+    public void ATouchOnTheBombButtonPlacesOneBomb()
+    {
+        PlayerControler player = StartGame();
+        GameContext.numberInitBom = 2;
+        var touch = new Touch { position = new Vector2(60, 60), phase = TouchPhase.Began };
+        Input.touches = new[] { touch };
+        Run("wait 0.02");
+        touch.phase = TouchPhase.Stationary;
+        Input.touches = new[] { touch };
+        Place(player, 1, 2);
+        touch.phase = TouchPhase.Ended;
+        Input.touches = new[] { touch };
+        Run("tap ButtonBoom");
+        Input.touches = new Touch[0];
+        Assert.Equal((1, 1), CellOf(Assert.Single(All<BoomPlayer>())));
+        Assert.Equal(1, GameContext.numberInitBom);
+    }
+
+    [Fact]
     public void NoBombWithoutBombsLeftOrOnACellThatIsNotFloor()
     {
         StartGame();
