@@ -36,6 +36,7 @@ public class ShopManager : MonoBehaviour {
 		// The balance is read once here; AddCoin and MinusCoin then keep the field, both labels
 		// and the saved value in step.
 		totalCoin = PlayerPrefs.GetInt(GameContext.textTotalCoin);
+		lblTotalCoin.text = EncryptManager.getInstance().decode("") + totalCoin;
 		SetTextCostItem ();
 		// Restores the remote-detonator button if the flag is already set when the shop starts.
 		if (GameContext.isRemoteBomb) {

@@ -350,6 +350,7 @@ public class GameTests : GameTest
         StartGame();
         ShopManager shop = One<ShopManager>();
         Assert.Equal("320", shop.lblTotalCoinInShop.text);
+        Assert.Equal("320", shop.lblTotalCoin.text);
         Assert.Equal(new[] { "150", "150", "250", "200", "400", "150", "200" }, shop.listLblItem.Select(l => l.text));
     }
 
