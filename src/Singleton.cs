@@ -25,9 +25,9 @@ public class Singleton {
         // beneath it gets the same layer and order.
         foreach (Transform trans in objParticles.transform) {
             if (trans.GetComponent<Renderer>()) {
-                Renderer[] _renderers = trans.GetComponentsInChildren<Renderer>();
-                if (_renderers != null) {
-                    foreach (Renderer render in _renderers) {
+                Renderer[] renderers = trans.GetComponentsInChildren<Renderer>();
+                if (renderers != null) {
+                    foreach (Renderer render in renderers) {
                         render.sortingLayerName = layerName;
                         render.sortingOrder = zOrder;
                     }
@@ -40,17 +40,17 @@ public class Singleton {
     {
         // Sizes come from the static map bounds, not the matrix, so the matrix must be at least
         // maxILevelMap by maxJLevelMap.
-        var width = UserLevelMap.maxILevelMap;
-        var height = UserLevelMap.maxJLevelMap;
+        var height = UserLevelMap.maxILevelMap;
+        var width = UserLevelMap.maxJLevelMap;
         var index = 0;
-        var result = new int[width * height];
+        var result = new int[height * width];
        
-        for (var j = 0; j < width; j++)
+        for (var i = 0; i < height; i++)
         {
-            for (var i = 0; i < height; i++)
+            for (var j = 0; j < width; j++)
             {
                 // Row-major flattening: with 11 rows of 27, cell [1,0] lands at index 27.
-                result[index++] = matrix[j, i];
+                result[index++] = matrix[i, j];
             }
         }
         return result;
@@ -59,12 +59,11 @@ public class Singleton {
         string[] s = arrString.Split(','); 
         int[] result = new int[s.Length];
         for (int n = 0; n < result.Length; n++) {
-            int Value;
-            string _s = s [n];
+            int value;
             // Entries that fail to parse, including empty ones from trailing commas, stay 0.
-            if (int.TryParse(_s, out Value))
+            if (int.TryParse(s [n], out value))
             {
-                result [n] = Value;
+                result [n] = value;
             }
         }
 
@@ -85,13 +84,11 @@ public class Singleton {
     public string ConverIntMatrixToString(int[,] arr)
     {
         // Joins the flattened cells with the decoded separator.
-        string result = string.Join(EncryptManager.getInstance().decode("Tg=="), new List<int>(ConvertMatrixToArray(arr))            //list of ints
+        return string.Join(EncryptManager.getInstance().decode("Tg=="), new List<int>(ConvertMatrixToArray(arr))            //list of ints
                           .ConvertAll<string>(delegate(int i)
             {
                 return  i.ToString();
             }).ToArray());
-        
-        return result;
     }
 
     // save map file
