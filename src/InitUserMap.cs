@@ -46,16 +46,14 @@ public class InitUserMap : MonoBehaviour {
 	void InitMapDraw(){
 		for(int i=0;i<UserLevelMap.maxILevelMap;i++){
 			for(int j=0;j<UserLevelMap.maxJLevelMap;j++){
-				int k=i;
-				int h=j;
-				if(UserLevelMap.userMap[k,h]==0){
-				GameObject a =(GameObject)Instantiate(background,new Vector3(j * 0.5f,  -i * 0.5f ), transform.rotation);
-					a.name = EncryptManager.getInstance().decode("AA4OCQIAAhQABg==") + EncryptManager.getInstance().decode("Qg==") + k + EncryptManager.getInstance().decode("Qg==") + h;
-					a.transform.parent = Map.transform;
+				if(UserLevelMap.userMap[i,j]==0){
+				GameObject goBackground =(GameObject)Instantiate(background,new Vector3(j * 0.5f,  -i * 0.5f ), transform.rotation);
+					goBackground.name = EncryptManager.getInstance().decode("AA4OCQIAAhQABg==") + EncryptManager.getInstance().decode("Qg==") + i + EncryptManager.getInstance().decode("Qg==") + j;
+					goBackground.transform.parent = Map.transform;
 				}
-				else if(UserLevelMap.userMap[k,h]==6){
+				else if(UserLevelMap.userMap[i,j]==6){
 					GameObject goUndestroy =(GameObject)Instantiate(itemUndestroy,new Vector3(j * 0.5f,  -i * 0.5f ), transform.rotation);
-					goUndestroy.name = EncryptManager.getInstance().decode("FwEJBxYGHw4X") + EncryptManager.getInstance().decode("Qg==") + k + EncryptManager.getInstance().decode("Qg==") + h;
+					goUndestroy.name = EncryptManager.getInstance().decode("FwEJBxYGHw4X") + EncryptManager.getInstance().decode("Qg==") + i + EncryptManager.getInstance().decode("Qg==") + j;
 					goUndestroy.transform.parent = Map.transform;
 				}
 			}
@@ -115,9 +113,9 @@ public class InitUserMap : MonoBehaviour {
 
 			foreach (GameObject obj in touchList2) {
 				string[] name = obj.name.Split (' ');
-				int c = int.Parse (name [1]);
-				int d = int.Parse (name [2]);
-				UserLevelMap.SetValueMatrix (c, d, 0);
+				int i = int.Parse (name [1]);
+				int j = int.Parse (name [2]);
+				UserLevelMap.SetValueMatrix (i, j, 0);
 				Destroy (obj);
 			}
 			touchList2.Clear ();
@@ -170,8 +168,8 @@ public class InitUserMap : MonoBehaviour {
 	/// the write.
 	/// </summary>
 	public void WriteMatrixToFile() {
-		string ma = PlayerPrefs.GetString(EncryptManager.getInstance().decode("NxwIECgTHQ=="));
-		int[] array = Singleton.Instance().ConverStringToIntArray(ma);
+		string savedMap = PlayerPrefs.GetString(EncryptManager.getInstance().decode("NxwIECgTHQ=="));
+		int[] array = Singleton.Instance().ConverStringToIntArray(savedMap);
 		int[,] mapInput = Singleton.Instance().ConvertMatrix(array, UserLevelMap.maxILevelMap, UserLevelMap.maxJLevelMap);
 		Singleton.Instance().WriteMatrixToFile2(UserLevelMap.userMap,filePath);
 
@@ -179,8 +177,6 @@ public class InitUserMap : MonoBehaviour {
 	}
 
 	public void ReadFileTxt() {
-		string myString;
-		myString = Singleton.Instance ().ReadFileTXT (filePath);
-		Debug.Log (myString);
+		Debug.Log (Singleton.Instance ().ReadFileTXT (filePath));
 	}
 }
