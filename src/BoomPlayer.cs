@@ -58,26 +58,26 @@ public class BoomPlayer : MonoBehaviour
         GameScreenControl scControl = GameScreenControl.Instance;
         int i;
         int j;
-        // Rightward arm along i; it stops at the first blocking object or at a map cell holding
-        // 50, before any blast is placed there.
+        // Downward arm along i, as rows run down the screen; it stops at the first blocking object
+        // or at a map cell holding 50, before any blast is placed there.
         for (int ii = curI + 1; ii < GameContext.maxI; ii++)
         {
-            GameObject nodeRight = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
-            if (nodeRight || GameContext.map[ii,curJ] == 50)
+            GameObject nodeDown = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
+            if (nodeDown || GameContext.map[ii,curJ] == 50)
                 break;
-            GameObject nodeRightBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeDownBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
 
             // When a bomb is in the path, a blast end is placed on that bomb's background cell and
             // the arm stops there.
-            if (nodeRightBom)
+            if (nodeDownBom)
             {
-                i = GameUtil.Instance().getI(nodeRightBom);
-                j = GameUtil.Instance().getJ(nodeRightBom);
+                i = GameUtil.Instance().getI(nodeDownBom);
+                j = GameUtil.Instance().getJ(nodeDownBom);
                 GameObject objBG = scControl.GetObjectBG(i, j);
                 Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 90));
                 break;
             }
-            GameObject nodeRight2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
+            GameObject nodeDown2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
             // This counter only counts blast cells on this arm; an arm reaching typeBom cells ends
             // with the end piece nhanhBom2, and shorter arms end with no end piece.
             countDown++;
@@ -85,96 +85,96 @@ public class BoomPlayer : MonoBehaviour
             // nhanhBom2.
             if (countDown < typeBom)
             {
-                Instantiate(nhanhBom, nodeRight2.transform.position, Quaternion.Euler(0, 0, 90));
+                Instantiate(nhanhBom, nodeDown2.transform.position, Quaternion.Euler(0, 0, 90));
             }
             else if (countDown == typeBom)
             {
-                Instantiate(nhanhBom2, nodeRight2.transform.position, Quaternion.Euler(0, 0, 90));
+                Instantiate(nhanhBom2, nodeDown2.transform.position, Quaternion.Euler(0, 0, 90));
                 break;
             }
         }
         // The condition ii > 0 means the arm never reaches index 0.
         for (int ii = curI - 1; ii > 0; ii--)
         {
-            GameObject nodeLeft = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
-            if (nodeLeft || GameContext.map[ii,curJ] == 50)
+            GameObject nodeUp = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
+            if (nodeUp || GameContext.map[ii,curJ] == 50)
                 break;
-            GameObject nodeLeftBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
-
-            if (nodeLeftBom)
-            {
-                i = GameUtil.Instance().getI(nodeLeftBom);
-                j = GameUtil.Instance().getJ(nodeLeftBom);
-                GameObject objBG = scControl.GetObjectBG(i, j);
-                Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 270));
-                break;
-            }
-            countUp++;
-            GameObject nodeLeft2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
-            if (countUp < typeBom)
-            {
-                Instantiate(nhanhBom, nodeLeft2.transform.position, Quaternion.Euler(0, 0, 270));
-            }
-            else if (countUp == typeBom)
-            {
-                Instantiate(nhanhBom2, nodeLeft2.transform.position, Quaternion.Euler(0, 0, 270));
-                break;
-            }
-        }
-        // The same rules apply along j, rotated 180 degrees.
-        for (int jj = curJ + 1; jj < GameContext.maxJ; jj++)
-        {
-            GameObject nodeDown = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
-            if (nodeDown || GameContext.map[curI,jj] == 50)
-                break;
-            GameObject nodeDownBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
-
-            if (nodeDownBom)
-            {
-                i = GameUtil.Instance().getI(nodeDownBom);
-                j = GameUtil.Instance().getJ(nodeDownBom);
-                GameObject objBG = scControl.GetObjectBG(i, j);
-                Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 180));
-                break;
-            }
-            GameObject nodeDown2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
-            countRight++;
-            if (countRight < typeBom)
-            {
-                Instantiate(nhanhBom, nodeDown2.transform.position, Quaternion.Euler(0, 0, 180));
-            }
-            else if (countRight == typeBom)
-            {
-                Instantiate(nhanhBom2, nodeDown2.transform.position, Quaternion.Euler(0, 0, 180));
-                break;
-            }
-
-        }
-        // As with the leftward loop, jj > 0 keeps index 0 out of this arm.
-        for (int jj = curJ - 1; jj > 0; jj--)
-        {
-            GameObject nodeUp = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
-            if (nodeUp || GameContext.map[curI,jj] == 50)
-                break;
-            GameObject nodeUpBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeUpBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
 
             if (nodeUpBom)
             {
                 i = GameUtil.Instance().getI(nodeUpBom);
                 j = GameUtil.Instance().getJ(nodeUpBom);
                 GameObject objBG = scControl.GetObjectBG(i, j);
+                Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 270));
+                break;
+            }
+            countUp++;
+            GameObject nodeUp2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + ii + EncryptManager.getInstance().decode("Qg==") + curJ);
+            if (countUp < typeBom)
+            {
+                Instantiate(nhanhBom, nodeUp2.transform.position, Quaternion.Euler(0, 0, 270));
+            }
+            else if (countUp == typeBom)
+            {
+                Instantiate(nhanhBom2, nodeUp2.transform.position, Quaternion.Euler(0, 0, 270));
+                break;
+            }
+        }
+        // The same rules apply along j, rotated 180 degrees.
+        for (int jj = curJ + 1; jj < GameContext.maxJ; jj++)
+        {
+            GameObject nodeRight = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+            if (nodeRight || GameContext.map[curI,jj] == 50)
+                break;
+            GameObject nodeRightBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+
+            if (nodeRightBom)
+            {
+                i = GameUtil.Instance().getI(nodeRightBom);
+                j = GameUtil.Instance().getJ(nodeRightBom);
+                GameObject objBG = scControl.GetObjectBG(i, j);
+                Instantiate(nhanhBom2, objBG.transform.position, Quaternion.Euler(0, 0, 180));
+                break;
+            }
+            GameObject nodeRight2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+            countRight++;
+            if (countRight < typeBom)
+            {
+                Instantiate(nhanhBom, nodeRight2.transform.position, Quaternion.Euler(0, 0, 180));
+            }
+            else if (countRight == typeBom)
+            {
+                Instantiate(nhanhBom2, nodeRight2.transform.position, Quaternion.Euler(0, 0, 180));
+                break;
+            }
+
+        }
+        // As with the upward loop, jj > 0 keeps index 0 out of this arm.
+        for (int jj = curJ - 1; jj > 0; jj--)
+        {
+            GameObject nodeLeft = GameObject.Find(EncryptManager.getInstance().decode("FwEJBxYGHw4XQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+            if (nodeLeft || GameContext.map[curI,jj] == 50)
+                break;
+            GameObject nodeLeftBom = GameObject.Find(EncryptManager.getInstance().decode("CxsID0U=") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+
+            if (nodeLeftBom)
+            {
+                i = GameUtil.Instance().getI(nodeLeftBom);
+                j = GameUtil.Instance().getJ(nodeLeftBom);
+                GameObject objBG = scControl.GetObjectBG(i, j);
                 Instantiate(nhanhBom2, objBG.transform.position, Quaternion.identity);
                 break;
             }
-            GameObject nodeUp2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
+            GameObject nodeLeft2 = GameObject.Find(EncryptManager.getInstance().decode("Dw4dQg==") + curI + EncryptManager.getInstance().decode("Qg==") + jj);
             countLeft++;
             if (countLeft < typeBom)
             {
-                Instantiate(nhanhBom, nodeUp2.transform.position, Quaternion.Euler(0, 0, 0));
+                Instantiate(nhanhBom, nodeLeft2.transform.position, Quaternion.Euler(0, 0, 0));
             }
             else if (countLeft == typeBom)
             {
-                Instantiate(nhanhBom2, nodeUp2.transform.position, Quaternion.Euler(0, 0, 0));
+                Instantiate(nhanhBom2, nodeLeft2.transform.position, Quaternion.Euler(0, 0, 0));
                 break;
             }
         }
