@@ -126,7 +126,7 @@ public class PlayerControler : MonoBehaviour {
 	private int currentDirection;
 
 	public LayerMask layerBomb;
-	private bool ray;
+	private bool bombAhead;
 	
 	private const float distance = 0.3f;
 	
@@ -175,8 +175,8 @@ public class PlayerControler : MonoBehaviour {
 
 				// A bomb within 0.3 units ahead blocks this direction unless either bomb pass flag
 				// is set. The other three directions repeat this check.
-				ray = Physics.Raycast (transform.position, Vector3.up, distance, layerBomb);		//bomb
-				if (ray && !GameContext.powerUpTriggerBomb && !GameContext.boomTriggerPlayer){
+				bombAhead = Physics.Raycast (transform.position, Vector3.up, distance, layerBomb);		//bomb
+				if (bombAhead && !GameContext.powerUpTriggerBomb && !GameContext.boomTriggerPlayer){
 					return;
 				}
 				
@@ -200,8 +200,8 @@ public class PlayerControler : MonoBehaviour {
 			}
 			if (45 < angle && angle < 130) {	//Right
 
-				ray = Physics.Raycast (transform.position, Vector3.right, distance, layerBomb);		//bomb
-				if (ray && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
+				bombAhead = Physics.Raycast (transform.position, Vector3.right, distance, layerBomb);		//bomb
+				if (bombAhead && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
 					return;
 				}
 
@@ -221,8 +221,8 @@ public class PlayerControler : MonoBehaviour {
 			}
 			if (130 < angle || angle < -130) {	//Down
 				
-				ray = Physics.Raycast (transform.position, Vector3.down, distance, layerBomb);		//bomb
-				if (ray && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
+				bombAhead = Physics.Raycast (transform.position, Vector3.down, distance, layerBomb);		//bomb
+				if (bombAhead && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
 					return;
 				}
 
@@ -242,8 +242,8 @@ public class PlayerControler : MonoBehaviour {
 				}
 			}
 			if (-130 < angle && angle < -45) {	//Left
-				ray = Physics.Raycast (transform.position, Vector3.left, distance, layerBomb);		//bomb
-				if (ray && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
+				bombAhead = Physics.Raycast (transform.position, Vector3.left, distance, layerBomb);		//bomb
+				if (bombAhead && !GameContext.powerUpTriggerBomb&& !GameContext.boomTriggerPlayer){
 					return;
 				}
 
@@ -416,8 +416,8 @@ public class PlayerControler : MonoBehaviour {
 				break;
 			case 6:
 				GameContext.powerUpTriggerItem = true;
-				ItemMapClassic[] arruWall = FindObjectsOfType<ItemMapClassic>() as ItemMapClassic[];
-				foreach(ItemMapClassic wall in arruWall){
+				ItemMapClassic[] arrWall = FindObjectsOfType<ItemMapClassic>();
+				foreach(ItemMapClassic wall in arrWall){
 					if(wall.index == 2){
 						wall.gameObject.layer = LayerMask.NameToLayer(EncryptManager.getInstance().decode("IB0EAQ4="));
 					}
@@ -428,7 +428,7 @@ public class PlayerControler : MonoBehaviour {
 		} 
 		else if (other.gameObject.tag == EncryptManager.getInstance().decode("JgACEA==")) {
 
-			MoveEnemy[] arrMove = FindObjectsOfType<MoveEnemy>() as MoveEnemy[];
+			MoveEnemy[] arrMove = FindObjectsOfType<MoveEnemy>();
 			// The exit only wins once no MoveEnemy is left; otherwise touching it does nothing.
 			if(arrMove.Length == 0){
 
@@ -541,14 +541,12 @@ public class PlayerControler : MonoBehaviour {
 		string[] arr = obj.name.Split (' ');
 		// Expects the second space-separated token of the name to be an integer. Otherwise
 		// int.Parse throws.
-		int i = int.Parse (arr [1]);
-		return i;
+		return int.Parse (arr [1]);
 	}
 	
 	int getJ (GameObject obj){
 		
 		string[] arr = obj.name.Split (' ');
-		int j = int.Parse (arr [2]);
-		return j;
+		return int.Parse (arr [2]);
 	}
 }
