@@ -17,7 +17,7 @@ public class ButtonBoom : MonoBehaviour
     void Start()
     {
         guiTexture = GetComponent<GUITexture>();
-        ratio = ((float)Screen.width * 3) / ((float)Screen.height * 4);
+        ratio = ((float)Screen.width * 3) / (Screen.height * 4);
         size = guiTexture.pixelInset;
         float sx = Screen.width / origW;
         float sy = Screen.width / origW;

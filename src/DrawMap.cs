@@ -83,7 +83,7 @@ public class DrawMap : MonoBehaviour
         this.background = GameObject.Find(EncryptManager.getInstance().decode("IA4OCQIAAhQABg=="));
         // The integer products are cast to float before dividing, so there is no integer
         // truncation. The ratio is 1 at a 4:3 screen. At 1920x1080 it is 5760 / 4320 = 1.333.
-        ratio = (float)(3 * Screen.width) / (float)(4 * Screen.height);
+        ratio = (float)(3 * Screen.width) / (4 * Screen.height);
         // Applied once per Start, so the offset widens on screens wider than 4:3.
         posIMap = posIMap * ratio;
         InitMap();
@@ -476,8 +476,7 @@ public class DrawMap : MonoBehaviour
     void SetOrderInLayer(GameObject obj)
     {
         string[] str = obj.name.Split(' ');
-        int tmp = System.Int32.Parse(str[1]);
         // A higher sortingOrder draws on top within the same sorting layer.
-        obj.GetComponent<Renderer>().sortingOrder = tmp;
+        obj.GetComponent<Renderer>().sortingOrder = System.Int32.Parse(str[1]);
     }
 }

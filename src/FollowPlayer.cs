@@ -12,7 +12,7 @@ public class FollowPlayer : MonoBehaviour
     void Start()
     {
         // Aspect ratio, for example 1920/1080 ≈ 1.78.
-        ratio = (float)Screen.width / (float)Screen.height;
+        ratio = (float)Screen.width / Screen.height;
         // The 16 and 5.5 constants give the camera's right x limit; at 1.78 it is 16 − 9.78 ≈
         // 6.22.
         maxXFlow = 16.0f - 5.5f * ratio;

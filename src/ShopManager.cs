@@ -53,10 +53,10 @@ public class ShopManager : MonoBehaviour {
 		BPSocial.Instance.InviteFriend (CallBackInviteFriend);
 	}
 	
-	private void CallBackInviteFriend(ActionFacebook action, ActionState statae)
+	private void CallBackInviteFriend(ActionFacebook action, ActionState state)
 	{
 		GameContext.isPause = false;
-		if (action == ActionFacebook.InviteFriend && statae == ActionState.Success) 
+		if (action == ActionFacebook.InviteFriend && state == ActionState.Success) 
 		{
 			InviteFriendSuccess();
 		}

@@ -7,7 +7,7 @@ public class TestNavMeshAgent2 : MonoBehaviour {
 	/// point that was hit.
 	/// </summary>
 	void Start(){
-		agent =  GetComponent<NavMeshAgent>() as UnityEngine.NavMeshAgent;
+		agent =  GetComponent<NavMeshAgent>();
 	}
 	void Update(){
 		if(Input.GetMouseButtonDown(0)){
