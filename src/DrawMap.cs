@@ -81,7 +81,7 @@ public class DrawMap : MonoBehaviour
         // Found by name, so an object with that exact name must be in the scene. InitMap parents
         // every background tile to it, so a null result throws there.
         this.background = GameObject.Find(EncryptManager.getInstance().decode("IA4OCQIAAhQABg=="));
-        // The integer products are cast to float before dividing, so there is no integer
+        // The first product is cast to float before dividing, so there is no integer
         // truncation. The ratio is 1 at a 4:3 screen. At 1920x1080 it is 5760 / 4320 = 1.333.
         ratio = (float)(3 * Screen.width) / (4 * Screen.height);
         // Applied once per Start, so the offset widens on screens wider than 4:3.
